@@ -1,0 +1,3 @@
+using UnityEngine;
+
+public enum WallType { Top=1, Left=2, Bottom=3, Right=4};
