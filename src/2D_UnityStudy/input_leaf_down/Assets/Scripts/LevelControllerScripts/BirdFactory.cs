@@ -76,6 +76,23 @@ public partial class BirdFactory : Factory
         p2 = p2 - new Vector3(Random.Range(-BirdRandomEndModifierX, BirdRandomEndModifierX), Random.Range(-BirdRandomEndModifierY, BirdRandomEndModifierY), -0.5f);
     }
 
+    private void SetBirdStartingSide(GameObject birdRoute, ref Vector3 p0, ref Vector3 p1, ref Vector3 p2, ref Vector3 p3)
+    {
+        int num = Random.Range(0, 100);
+        if (num >= Random.Range(25, 50))
+        {
+            birdSideToSpawn = !birdSideToSpawn;
+        }
+
+        if (birdSideToSpawn)
+        {
+            p0 = new Vector3(p0.x * -1, p0.y, p0.z);
+            p1 = new Vector3(p1.x * -1, p1.y, p1.z);
+            p2 = new Vector3(p2.x * -1, p2.y, p2.z);
+            p3 = new Vector3(p3.x * -1, p3.y, p3.z);
+        }
+    }
+
     void Awake()
     {
         ToCreate = new GameObject[1]; // 1 for amount of prefabs available.
