@@ -34,6 +34,10 @@ public static class Program
                 Run(line);
             }
         }
+        if (quit)
+        {
+            Console.WriteLine("quit at t=" + UnityEngine.Time.time.ToString("F2", CultureInfo.InvariantCulture));
+        }
     }
 
     public static void Run(string command)
@@ -113,7 +117,26 @@ public static class Program
             leaf.LeafHealth, leaf.MaximumLeafHealth, Scene.Leaf.activeSelf ? "shown" : "hidden", Scene.Leaf.transform.position,
             Camera.main.transform.position, string.Join(", ", counts), string.Join(", ", panels),
             celestial.GetComponent<SpriteRenderer>().sprite.name, celestial.position,
-            string.Join(", ", clips), string.Join(" ", GUI.drawn));
+            string.Join(", ", clips), string.Join(" ", GUI.drawn)) + Settings() + Ads();
+    }
+
+    // The time scale and the wind's state, the volumes, the screen's size (and the shown list of
+    // resolutions with the chosen one) and the quality level.
+    static string Settings()
+    {
+        Dropdown list = UnityEngine.Object.FindObjectsOfType<Dropdown>().FirstOrDefault(d => d.transform.parent.name == "Resolution");
+        return string.Format(CultureInfo.InvariantCulture, " | timeScale {0} wind {1} | volume music {2:F2} ambience {3:F2} | screen {4}x{5}{6} quality {7}",
+            UnityEngine.Time.timeScale, GameObject.Find("Wind Controller").GetComponent<WindController>().enabled ? "on" : "off",
+            Scene.Level.GetComponent<AudioSource>().volume, GameObject.Find("Ambience Controller").GetComponent<AudioSource>().volume,
+            Screen.width, Screen.height, list == null ? "" : " of " + string.Join("/", list.options.Select(o => o.text)) + " chosen " + list.value,
+            QualitySettings.level);
+    }
+
+    // The deaths counted toward the next ad, and whether premium has turned ads off.
+    static string Ads()
+    {
+        AdController ads = GameObject.Find("Ad Controller").GetComponent<AdController>();
+        return " | ads: deaths " + ads.deathNumber + " of " + ads.adDeathCountMax + (ads.adsOffUnlocked ? ", premium" : string.Empty);
     }
 
     static string Texts(GameObject go)
