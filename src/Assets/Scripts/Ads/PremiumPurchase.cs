@@ -10,13 +10,23 @@ public class PremiumPurchase : MonoBehaviour
     string defaultText = "Buy Premium for ";
     public void PurchasePremium()
     {
+        FindObjectOfType<IAPManager>().BuyPremium();
+    }
+
+    void Start()
+    {
+        StartCoroutine(LoadPriceRoutine());
     }
 
     IEnumerator LoadPriceRoutine()
     {
+        IAPManager iapManager = FindObjectOfType<IAPManager>();
+        while (!iapManager.IsInitialized())
+        {
+            yield return null;
+        }
 
-
-        string loadedPrice = string.Empty;
+        string loadedPrice = iapManager.GetProducePriceFromStore(iapManager.GetPremiumString());
 
         textPrice.text = defaultText + loadedPrice;
 

@@ -4,6 +4,7 @@ using UnityEngine.Purchasing;
 public class RestorePurchase : MonoBehaviour {
     public void PurchaseRestore()
     {
+        FindObjectOfType<IAPManager>().RestorePurchases();
     }
 
     void Start () {

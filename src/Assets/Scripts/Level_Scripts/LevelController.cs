@@ -268,6 +268,7 @@ public class LevelController : MonoBehaviour
             }
             else if (leafController.ExplosionIsNull())
             {
+                GameObject.Find("Ad Controller").GetComponent<AdController>().ShowVideoAd();
                 ResetToTitleScreen();
             }
         }
