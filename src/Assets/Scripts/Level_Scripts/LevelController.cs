@@ -268,7 +268,7 @@ public class LevelController : MonoBehaviour
             }
             else if (leafController.ExplosionIsNull())
             {
-                GameObject.Find("Ad Controller").GetComponent<AdController>().ShowVideoAd();
+                FindObjectOfType<AdController>().ShowVideoAd();
                 ResetToTitleScreen();
             }
         }

@@ -217,7 +217,7 @@ public class IAPManager : MonoBehaviour, IStoreListener
             LevelController LevelController = GameObject.Find("Level Controller").GetComponent<LevelController>();
             LevelController.SetDebugTutorial(true);
             LevelController.Save();
-            GameObject.Find("Ad Controller").GetComponent<AdController>().UpdateUnlockedPremium(value);
+            FindObjectOfType<AdController>().UpdateUnlockedPremium(value);
         }
     }
 }
