@@ -27,6 +27,7 @@ namespace UnityEngine.SceneManagement
             creation.Clear();
             loaded = false;
             Time.Restart();
+            Input.held = false;
             Input.EndFrame();
             Rigidbody2D.overlapping.Clear();
         }

@@ -41,9 +41,9 @@ public class DebugController : Singleton<DebugController>
         WindController Wind = GameObject.Find("Wind Controller").GetComponent<WindController>();
         if (value == true) {
             Time.timeScale = 0;
-            if (GameObject.Find("Arrow") != null)
+            if (GameObject.Find("Arrow(Clone)") != null)
             {
-                Destroy(GameObject.Find("Arrow"));
+                Destroy(GameObject.Find("Arrow(Clone)"));
             }
             Wind.IsFingerDragging = false;
             Wind.enabled = false;
