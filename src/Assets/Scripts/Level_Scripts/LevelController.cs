@@ -219,6 +219,7 @@ public class LevelController : MonoBehaviour
         SetDebugSetting(false);
         SetCreditsPanel(false);
         SetSettingsPanel(false);
+        Load();
     }
 
     private void ShouldPause()
