@@ -65,6 +65,9 @@ public static class Program
                 EventSystem.Type(rest.Replace("\\b", "\b"));
                 SceneManager.Frame(Step);
                 break;
+            case "seed":
+                UnityEngine.Random.InitState(int.Parse(words[1], CultureInfo.InvariantCulture));
+                break;
             case "status":
                 Console.WriteLine(Status());
                 break;
@@ -101,7 +104,7 @@ public static class Program
         LevelController level = Scene.Level;
         LeafController leaf = Scene.Leaf.GetComponent<LeafController>();
         string[] tags = { "Wind", "Branch", "Background Branch", "Twig", "Bird", "Cloud", "Particle" };
-        var counts = tags.Select(t => t + " " + GameObject.FindGameObjectsWithTag(t).Length);
+        var counts = tags.Select(Count);
         var panels = Scene.Panels.Where(p => p.activeInHierarchy).Select(p => p.name + Shows(p));
         Transform celestial = GameObject.Find("Celestial").transform;
         var clips = UnityEngine.Object.FindObjectsOfType<AudioSource>().Where(a => a.isPlaying).Select(a => a.clip.name);
@@ -114,6 +117,14 @@ public static class Program
             Camera.main.transform.position, string.Join(", ", counts), string.Join(", ", panels),
             celestial.GetComponent<SpriteRenderer>().sprite.name, celestial.position,
             string.Join(", ", clips), string.Join(" ", GUI.drawn));
+    }
+
+    // How many shown objects carry the tag, and where the obstacles and clouds are.
+    static string Count(string tag)
+    {
+        GameObject[] found = GameObject.FindGameObjectsWithTag(tag);
+        var at = found.Where(go => tag != "Particle" && tag != "Wind" && go.GetComponent<SpriteRenderer>() != null).Select(go => string.Format(CultureInfo.InvariantCulture, " ({0:F1} {1:F1})", go.transform.position.x, go.transform.position.y));
+        return tag + " " + found.Count(go => go.GetComponent<SpriteRenderer>() != null) + string.Concat(at);
     }
 
     static string Texts(GameObject go)
