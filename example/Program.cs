@@ -24,6 +24,8 @@ public static class Program
         Directory.CreateDirectory(Application.persistentDataPath);
         bool quit = false;
         Application.quitting += () => quit = true;
+        // One seed, so that a play repeats from run to run.
+        UnityEngine.Random.InitState(58);
         Scene.Build();
         string line;
         while (!quit && (line = Console.ReadLine()) != null)
@@ -68,9 +70,6 @@ public static class Program
             case "type":
                 EventSystem.Type(rest.Replace("\\b", "\b"));
                 SceneManager.Frame(Step);
-                break;
-            case "seed":
-                UnityEngine.Random.InitState(int.Parse(words[1], CultureInfo.InvariantCulture));
                 break;
             case "status":
                 Console.WriteLine(Status());
