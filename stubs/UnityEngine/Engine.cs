@@ -75,6 +75,8 @@ namespace UnityEngine
             {
                 SceneManager.Asset(prefab);
             }
+            // An asset of the same name at the same path is replaced, as when the host builds its scene again.
+            assets.RemoveAll(a => a.path == path && a.asset.name == asset.name);
             assets.Add((path, asset));
         }
 

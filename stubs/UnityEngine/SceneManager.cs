@@ -51,7 +51,9 @@ namespace UnityEngine.SceneManagement
                 Wake(creation.OfType<Behaviour>().ToList());
             }
             Time.Advance(step);
-            foreach (MonoBehaviour b in Running())
+            // What is made during the frame starts in the next one, so one list serves the whole frame.
+            List<MonoBehaviour> running = creation.OfType<MonoBehaviour>().Where(b => !b.gameObject.isAsset).ToList();
+            foreach (MonoBehaviour b in running)
             {
                 if (b.isActiveAndEnabled && !b.destroyed && !b.started)
                 {
@@ -61,11 +63,11 @@ namespace UnityEngine.SceneManagement
             }
             if (Time.deltaTime > 0)
             {
-                SendAll("FixedUpdate");
+                SendAll(running, "FixedUpdate");
                 Rigidbody2D.Step(Time.deltaTime);
             }
-            SendAll("Update");
-            foreach (MonoBehaviour b in Running())
+            SendAll(running, "Update");
+            foreach (MonoBehaviour b in running)
             {
                 if (b.isActiveAndEnabled && !b.destroyed)
                 {
@@ -73,21 +75,16 @@ namespace UnityEngine.SceneManagement
                 }
             }
             GUI.drawn.Clear();
-            SendAll("OnGUI");
+            SendAll(running, "OnGUI");
             Gizmos.drawn.Clear();
-            SendAll("OnDrawGizmos");
+            SendAll(running, "OnDrawGizmos");
             DestroyNow();
             Input.EndFrame();
         }
 
-        static List<MonoBehaviour> Running()
+        static void SendAll(List<MonoBehaviour> running, string message)
         {
-            return creation.OfType<MonoBehaviour>().Where(b => !b.gameObject.isAsset).ToList();
-        }
-
-        static void SendAll(string message)
-        {
-            foreach (MonoBehaviour b in Running())
+            foreach (MonoBehaviour b in running)
             {
                 if (b.isActiveAndEnabled && !b.destroyed && b.started)
                 {
