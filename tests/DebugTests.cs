@@ -94,6 +94,23 @@ public class DebugTests : Game
         Assert.Equal(expected, typeof(EVValueTest).GetField(field).GetValue(values));
     }
 
+    // getParse leaves no digit of "abc" and throws; the overlay and the game go on. The throw skips
+    // the frame's x clamp, so the next edit waits a frame.
+    [Fact]
+    public void LettersInANumberFieldLeaveTheValueAndPlayGoesOn()
+    {
+        Play("wait 0.3", "send Debug_Menu SetDebugUnlocked true", "click Close Tutorial", "click Debug Button", "click Branch Factory");
+        BranchFactory branches = Find("Branch Factory").GetComponent<BranchFactory>();
+
+        Edit(7, "\\b\\babc");
+        Assert.Equal(25, branches.percentChangeOfTwig);
+        Assert.DoesNotContain(GUI.drawn, s => s.StartsWith("["));
+
+        Play("wait 0.02");
+        Edit(7, "\\b\\b40");
+        Assert.Equal(40, branches.percentChangeOfTwig);
+    }
+
     [Fact]
     public void TheMinimizeButtonLeavesOnlyTheTitle()
     {

@@ -51,7 +51,7 @@ public class SceneryTests : Game
         Assert.False(source.isPlaying);
         Play("wait 0.2");
         Assert.True(source.isPlaying);
-        Assert.InRange(source.volume, 1.25f, 2);
+        Assert.Equal(1, source.volume);
         Play(System.FormattableString.Invariant($"wait {source.clip.length + 9.8f}"));
         Assert.False(source.isPlaying);
         Play("wait 0.3");

@@ -21,7 +21,7 @@ public class ScoreTests : Game
     static void StartPlaying()
     {
         UnityEngine.Random.InitState(5);
-        Play("wait 0.5", "press 420 840", "drag 540 960", "drag 660 1080", "release 660 1080", "wait 0.1");
+        Play("wait 0.5", "press 480 900", "drag 600 1020", "drag 720 1140", "release 720 1140", "wait 0.1");
         Scene.Leaf.GetComponent<LeafController>().LeafWillNotGetHurt = true;
     }
 

@@ -20,10 +20,10 @@ public class WindTests : Game
         Play("wait 0.5");
     }
 
-    // A diagonal swipe from world (-1, -1) to (1, 1), across the leaf, and the game starts.
+    // A diagonal swipe from world (-0.5, -0.5) to (1.5, 1.5), across the leaf, and the game starts.
     static void Swipe()
     {
-        Play("press 420 840", "drag 540 960", "drag 660 1080", "release 660 1080", "wait 0.1");
+        Play("press 480 900", "drag 600 1020", "drag 720 1140", "release 720 1140", "wait 0.1");
     }
 
     static GameObject PlaceBranch(Vector3 position)
@@ -118,6 +118,23 @@ public class WindTests : Game
         PlaceBranch(At);
         Play("wait 0.05");
         Assert.Equal(1, leaf.LeafHealth);
+    }
+
+    // Tilted 5 degrees, a branch's upright surrounding box reaches 1.6 above its middle to the
+    // leaf's centre, its own turned box about 0.95.
+    [Fact]
+    public void ATiltedBranchHurtsOnlyWhereItsTurnedBoxReaches()
+    {
+        Swipe();
+        GameObject branch = PlaceBranch(At - new Vector3(0, 1.4f, 0));
+        branch.transform.eulerAngles = new Vector3(0, 0, 5);
+        Play("wait 0.05");
+        Assert.Equal(3, leaf.LeafHealth);
+
+        Object.Destroy(branch);
+        PlaceBranch(At - new Vector3(0, 0.8f, 0)).transform.eulerAngles = new Vector3(0, 0, 5);
+        Play("wait 0.05");
+        Assert.Equal(2, leaf.LeafHealth);
     }
 
     [Fact]

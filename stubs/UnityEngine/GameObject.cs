@@ -17,21 +17,12 @@ namespace UnityEngine
         public Transform transform { get; private set; }
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
         {
             this.name = name;
             transform = new Transform();
             Attach(transform);
             SceneManager.objects.Add(this);
-        }
-
-        public GameObject gameObject
-        {
-            get { return this; }
         }
 
         public bool activeSelf

@@ -58,7 +58,6 @@ namespace UnityEngine
 
         public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return new Vector3(a.x - b.x, a.y - b.y, a.z - b.z); }
-        public static Vector3 operator -(Vector3 a) { return new Vector3(-a.x, -a.y, -a.z); }
         public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
         public static Vector3 operator *(float d, Vector3 a) { return a * d; }
         public static Vector3 operator /(Vector3 a, float d) { return new Vector3(a.x / d, a.y / d, a.z / d); }
@@ -134,11 +133,6 @@ namespace UnityEngine
         public static Quaternion Euler(Vector3 euler)
         {
             return Axis(0, 1, 0, euler.y) * Axis(1, 0, 0, euler.x) * Axis(0, 0, 1, euler.z);
-        }
-
-        public static Quaternion Euler(float x, float y, float z)
-        {
-            return Euler(new Vector3(x, y, z));
         }
 
         static Quaternion Axis(float ax, float ay, float az, float degrees)
@@ -280,12 +274,10 @@ namespace UnityEngine
     public struct Bounds
     {
         public Vector3 center;
-        public Vector3 size;
 
-        public Bounds(Vector3 center, Vector3 size)
+        public Bounds(Vector3 center)
         {
             this.center = center;
-            this.size = size;
         }
     }
 

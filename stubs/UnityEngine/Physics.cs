@@ -61,20 +61,33 @@ namespace UnityEngine
         public Vector2 size = new Vector2(1, 1);
         public bool isTrigger;
 
-        Vector2 HalfExtents()
+        // The corners of the box, turned with the transform.
+        Vector2[] Corners()
         {
             Vector3 scale = transform.lossyScale;
-            float hx = Math.Abs(size.x * scale.x) / 2, hy = Math.Abs(size.y * scale.y) / 2;
             float angle = transform.eulerAngles.z * Mathf.Deg2Rad;
-            float c = Math.Abs(Mathf.Cos(angle)), s = Math.Abs(Mathf.Sin(angle));
-            return new Vector2(c * hx + s * hy, s * hx + c * hy);
+            Vector2 right = new Vector2(Mathf.Cos(angle), Mathf.Sin(angle)) * (size.x * scale.x / 2);
+            Vector2 up = new Vector2(-Mathf.Sin(angle), Mathf.Cos(angle)) * (size.y * scale.y / 2);
+            Vector2 c = transform.position;
+            return new[] { c - right - up, c + right - up, c + right + up, c - right + up };
         }
 
+        // Separating axes: the boxes overlap unless an edge of either keeps them apart.
         internal bool Overlaps(Collider2D other)
         {
-            Vector3 d = transform.position - other.transform.position;
-            Vector2 a = HalfExtents(), b = other.HalfExtents();
-            return Math.Abs(d.x) < a.x + b.x && Math.Abs(d.y) < a.y + b.y;
+            Vector2[] a = Corners(), b = other.Corners();
+            foreach (Vector2[] box in new[] { a, b })
+            {
+                foreach (Vector2 axis in new[] { box[1] - box[0], box[3] - box[0] })
+                {
+                    Func<Vector2, float> along = p => p.x * axis.x + p.y * axis.y;
+                    if (a.Max(along) <= b.Min(along) || b.Max(along) <= a.Min(along))
+                    {
+                        return false;
+                    }
+                }
+            }
+            return true;
         }
 
         // Trigger messages reach every script on the object, enabled or not.

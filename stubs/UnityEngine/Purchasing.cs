@@ -9,35 +9,26 @@ namespace UnityEngine.Purchasing
 {
     public enum ProductType
     {
-        Consumable,
-        NonConsumable,
-        Subscription
+        NonConsumable
     }
 
     public enum PurchaseProcessingResult
     {
-        Complete,
-        Pending
+        Complete
     }
 
     public enum PurchaseFailureReason
     {
-        PurchasingUnavailable,
-        PaymentDeclined,
-        Unknown
+        PaymentDeclined
     }
 
     public enum InitializationFailureReason
     {
-        PurchasingUnavailable,
-        NoProductsAvailable
     }
 
     public interface IStoreListener
     {
         void OnInitialized(IStoreController controller, IExtensionProvider extensions);
-        void OnInitializeFailed(InitializationFailureReason error);
-        PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs args);
         void OnPurchaseFailed(Product product, PurchaseFailureReason failureReason);
     }
 

@@ -39,14 +39,10 @@ namespace UnityEngine
         public Color color = Color.white;
         public bool flipX;
 
-        // Placeholder sprites are one unit square.
+        // Placeholder sprites are centred on their object.
         public Bounds bounds
         {
-            get
-            {
-                Vector3 s = transform.lossyScale;
-                return new Bounds(transform.position, new Vector3(System.Math.Abs(s.x), System.Math.Abs(s.y), 0));
-            }
+            get { return new Bounds(transform.position); }
         }
     }
 
@@ -61,7 +57,13 @@ namespace UnityEngine
 
         public AudioClip clip;
         public float pitch = 1;
-        public float volume = 1;
+        float clampedVolume = 1;
+
+        public float volume
+        {
+            get { return clampedVolume; }
+            set { clampedVolume = Mathf.Clamp(value, 0, 1); }
+        }
 
         public bool isPlaying
         {

@@ -6,7 +6,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 
 namespace UnityEngine.SceneManagement
 {
@@ -161,7 +160,8 @@ namespace UnityEngine.SceneManagement
             }
             catch (TargetInvocationException e)
             {
-                ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                // Printed as Unity's console shows it; the frame goes on with the next script.
+                Console.WriteLine(e.InnerException);
             }
         }
 
