@@ -1,7 +1,8 @@
 // Stands in for Unity's player loop: the host builds the scene's objects, then calls
 // Frame once a frame. The first frame loads the scene (Awake, then OnEnable, in creation
 // order); each frame sends Start, FixedUpdate and the physics step, Update, coroutines,
-// OnGUI and OnDrawGizmos, then destroys what Destroy named.
+// OnGUI and OnDrawGizmos, then destroys what Destroy named. A script's exception is
+// printed, as Unity's console shows it, and the frame goes on.
 using System;
 using System.Collections.Generic;
 using System.Linq;
