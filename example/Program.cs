@@ -14,6 +14,7 @@ using UnityEngine.UI;
 public static class Program
 {
     public const float Step = 1f / 60;
+    static bool quit;
 
     public static void Main(string[] args)
     {
@@ -22,7 +23,7 @@ public static class Program
             Application.persistentDataPath = args[0];
         }
         Directory.CreateDirectory(Application.persistentDataPath);
-        bool quit = false;
+        quit = false;
         Application.quitting += () => quit = true;
         // One seed, so that a play repeats from run to run.
         UnityEngine.Random.InitState(58);
@@ -39,6 +40,7 @@ public static class Program
         if (quit)
         {
             Console.WriteLine("quit at t=" + UnityEngine.Time.time.ToString("F2", CultureInfo.InvariantCulture));
+            quit = false; // a later run in the same process plays on
         }
     }
 
@@ -49,7 +51,7 @@ public static class Program
         switch (words[0])
         {
             case "wait":
-                for (int i = Mathf.RoundToInt(Number(words[1]) / Step); i > 0; i--)
+                for (int i = Mathf.RoundToInt(Number(words[1]) / Step); i > 0 && !quit; i--)
                 {
                     SceneManager.Frame(Step);
                 }

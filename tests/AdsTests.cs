@@ -58,6 +58,19 @@ public class AdsTests : Game, IDisposable
         Assert.Equal("Buy Premium for $0.99", premiumPanel.transform.Find("Price").GetComponent<Text>().text);
     }
 
+    // The deaths counted between ads grow to at most six, and every sixth death on shows one.
+    [Fact]
+    public void AdsGoOnOnceTheDeathsBetweenThemStopGrowing()
+    {
+        ads.adDeathCountMax = 6;
+        for (int i = 0; i < 7; i++)
+        {
+            Die();
+        }
+        Assert.Contains("Ad shown: video", output.ToString());
+        Assert.Equal(6, ads.adDeathCountMax);
+    }
+
     [Fact]
     public void AnAdWithoutCanShowAdLeavesThePanelClosed()
     {

@@ -79,9 +79,10 @@ public class DebugTests : Game
     [InlineData(0, "someBool", "false", false)]
     [InlineData(0, "someBool", "0", false)]
     [InlineData(1, "someFloat", "x2.5y", 2.5f)]
-    [InlineData(2, "someInt", "a1-2", 12)]
+    [InlineData(1, "someFloat", "-1E-05", -1E-05f)]
+    [InlineData(2, "someInt", "a-12", -12)]
     [InlineData(3, "someString", "Hi there!", "Hi there!")]
-    [InlineData(4, "someDouble", "-3.25", 3.25)]
+    [InlineData(4, "someDouble", "-3.25", -3.25)]
     public void AnEditedValueIsParsedToTheFieldsType(int row, string field, string typed, object expected)
     {
         Play("wait 0.1", "send Debug_Menu ToggleDebugMenu true", "wait 0.02");
@@ -94,21 +95,30 @@ public class DebugTests : Game
         Assert.Equal(expected, typeof(EVValueTest).GetField(field).GetValue(values));
     }
 
-    // getParse leaves no digit of "abc" and throws; the overlay and the game go on. The throw skips
-    // the frame's x clamp, so the next edit waits a frame.
+    // getParse leaves no digit of "abc" and the int field keeps its value; the overlay and the game
+    // go on, and the next edit applies at once.
     [Fact]
     public void LettersInANumberFieldLeaveTheValueAndPlayGoesOn()
     {
-        Play("wait 0.3", "send Debug_Menu SetDebugUnlocked true", "click Close Tutorial", "click Debug Button", "click Branch Factory");
-        BranchFactory branches = Find("Branch Factory").GetComponent<BranchFactory>();
+        Play("wait 0.3", "send Debug_Menu SetDebugUnlocked true", "click Close Tutorial", "click Debug Button", "click Main Leaf");
+        LeafController leaf = Scene.Leaf.GetComponent<LeafController>();
 
-        Edit(7, "\\b\\babc");
-        Assert.Equal(25, branches.percentChangeOfTwig);
+        Edit(3, "\\babc");
+        Assert.Equal(3, leaf.MaximumLeafHealth);
         Assert.DoesNotContain(GUI.drawn, s => s.StartsWith("["));
 
-        Play("wait 0.02");
-        Edit(7, "\\b\\b40");
-        Assert.Equal(40, branches.percentChangeOfTwig);
+        Edit(3, "\\b7");
+        Assert.Equal(7, leaf.MaximumLeafHealth);
+    }
+
+    // A script that reads Instance before the menu's Awake gets the menu itself, and it stays.
+    [Fact]
+    public void TheInstanceReadBeforeAwakeIsTheMenuAndStays()
+    {
+        DebugController menu = DebugController.Instance;
+        Play("wait 0.1");
+        Assert.True(menu != null);
+        Assert.Same(menu, Find("Debug Menu").GetComponent<DebugController>());
     }
 
     [Fact]

@@ -57,6 +57,23 @@ public class ObstacleTests : Game
         Assert.True(twig == null);
     }
 
+    // The twig factory holds fewer branches than the branch factory: each spawn still takes one of its own.
+    [Fact]
+    public void TwiggedBranchesComeFromTheTwigFactorysOwnList()
+    {
+        BranchFactory branches = Find("Branch Factory").GetComponent<BranchFactory>();
+        TwigFactory twigs = Find("Twig Factory").GetComponent<TwigFactory>();
+        twigs.ToCreate = new[] { twigs.ToCreate[0] };
+        branches.percentChangeOfTwig = 100;
+        StartGame();
+        for (int i = 0; i < 8; i++)
+        {
+            branches.TimerUntilNextSpawn = 100;
+            Play("wait 0.02");
+        }
+        Assert.Equal(8, All("Branch").Count(b => b.name == "Twigged Branch 1(Clone)"));
+    }
+
     [Fact]
     public void BirdsFlyTheirRouteFlappingAndDropOneBirdair()
     {

@@ -47,11 +47,11 @@ public class SceneryTests : Game
     {
         Find("Ambience Controller").GetComponent<AmbienceController>().AmbiencePlayTimeRandomOffset = 0;
         var source = Find("Ambience Controller").GetComponent<AudioSource>();
-        Play("wait 9.9");
+        Play("send Ambience_Controller SetAmbienceVolume 0.4", "wait 9.9");
         Assert.False(source.isPlaying);
         Play("wait 0.2");
         Assert.True(source.isPlaying);
-        Assert.Equal(1, source.volume);
+        Assert.InRange(source.volume, 0.3f, 0.5f);
         Play(System.FormattableString.Invariant($"wait {source.clip.length + 9.8f}"));
         Assert.False(source.isPlaying);
         Play("wait 0.3");

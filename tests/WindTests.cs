@@ -74,6 +74,10 @@ public class WindTests : Game
         Assert.True(oldest == null);
         Assert.True(birdAir != null);
         Assert.Equal(6, GameObject.FindGameObjectsWithTag("Wind").Length);
+
+        // At the maximum, a tap makes no wind and takes none away.
+        Play("press 100 1100", "release 110 1100");
+        Assert.Equal(6, GameObject.FindGameObjectsWithTag("Wind").Length);
     }
 
     [Fact]

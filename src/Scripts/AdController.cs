@@ -52,7 +52,10 @@ public class AdController : MonoBehaviour
             if (Monetization.IsReady(adType))
             {
                 deathNumber = 0;
-                adDeathCountMax++;
+                if (adDeathCountMax <= deathThreshhold)
+                {
+                    adDeathCountMax++;
+                }
                 ShowAdPlacementContent ad = null;
                 ad = Monetization.GetPlacementContent(adType) as ShowAdPlacementContent;
 

@@ -20,6 +20,7 @@ public class AmbienceController : MonoBehaviour
     public void SetAmbienceVolume(float volume)
     {
         audioSource.volume = volume;
+        StartVolumeValue = volume;
     }
     // Start is called before the first frame update
     void Start()
@@ -37,7 +38,7 @@ public class AmbienceController : MonoBehaviour
             var result = UnityEngine.Random.Range(0, ambianceSounds.Length * 30 - 1);
             audioSource.clip = ambianceSounds[result / 30];
             audioSource.pitch = StartPitchValue + UnityEngine.Random.Range(-RandomPitchOffsetValue, RandomPitchOffsetValue);
-            audioSource.volume = StartVolumeValue + UnityEngine.Random.Range(RandomVolumeOFfsetValue / 4, RandomVolumeOFfsetValue);
+            audioSource.volume = StartVolumeValue * (1 + UnityEngine.Random.Range(-RandomVolumeOFfsetValue / 4, RandomVolumeOFfsetValue / 4));
             audioSource.Play();
             AmbiencePlayTimeDelay += UnityEngine.Random.Range(-AmbiencePlayTimeRandomOffset, AmbiencePlayTimeRandomOffset) + audioSource.clip.length;
             TimerTillNextAmbientSound = 0;

@@ -33,6 +33,7 @@ public class Bird : MonoBehaviour
 	private int birdSpriteIndex = 0;
 	private Vector2 previousPosition = Vector2.zero;
 	private Sprite[] birdSprites;
+	private float RandomWindTime;
 
 	private void Awake()
 	{
@@ -43,6 +44,11 @@ public class Bird : MonoBehaviour
 
 		routes = new Transform[1];
 		routes[0] = transform.parent;
+	}
+
+	private void Start()
+	{
+		RandomWindTime = Random.Range(RandomWindSpawnTime.x, RandomWindSpawnTime.y);
 	}
 
 	private void Update()
@@ -56,7 +62,6 @@ public class Bird : MonoBehaviour
 		Vector2 p1 = routes[routeNumber].GetChild(1).position;
 		Vector2 p2 = routes[routeNumber].GetChild(2).position;
 		Vector2 p3 = routes[routeNumber].GetChild(3).position;
-		float RandomWindTime = Random.Range(RandomWindSpawnTime.x, RandomWindSpawnTime.y);
 		if (t < 1.0f)
 		{
 			t += Time.deltaTime * moveSpeed;

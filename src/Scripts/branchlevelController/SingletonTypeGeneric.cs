@@ -36,7 +36,7 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 
 	public virtual void Awake()
 	{
-		if (instance == null)
+		if (instance == null || instance == this)
 		{
 			instance = this as T;
 

@@ -22,6 +22,6 @@ public class Wind : WindController
         {
             return;
         }
-        other.gameObject.GetComponent<Rigidbody2D>().velocity += new Vector2(gameObject.transform.right.x, gameObject.transform.right.y) * WindSpeed * dt;
+        other.gameObject.GetComponent<Rigidbody2D>().velocity += new Vector2(gameObject.transform.right.x, gameObject.transform.right.y) * WindSpeed * Time.deltaTime;
     }
 }

@@ -39,7 +39,7 @@ public class ParticleController : MonoBehaviour
                 GameObject newObst = Instantiate(leafArchetype, new Vector3(Random.Range(-10f, 10f), YPositionStart + Random.Range(-1f, 1f), Random.Range(-.5f, .5f)),
                 gameObject.transform.rotation);
 
-                newObst.GetComponent<Rigidbody>().velocity = new Vector3(0, 1, 0) * Time.deltaTime * ParticleMovementSpeed;
+                newObst.GetComponent<Rigidbody>().velocity = new Vector3(0, 1, 0) * ParticleMovementSpeed;
                 newObst.GetComponent<Rigidbody>().angularVelocity = new Vector3(0, 0, Random.Range(-1f, 1f) * ParticleRotationSpeed);
                 float _tempSize = Random.Range(randomSizeMin.x, randomSizeMin.y);
                 newObst.transform.localScale = new Vector3(_tempSize, _tempSize, 1);

@@ -51,7 +51,7 @@ public class WindController : MonoBehaviour
 
     void SetWindDirection(Vector3 direction, GameObject wind)
     {
-        float angle = Mathf.Atan2(direction.y - transform.position.y, direction.x - transform.position.x);
+        float angle = Mathf.Atan2(direction.y, direction.x);
         float degreeAngle = Mathf.Rad2Deg * angle;
 
         wind.transform.eulerAngles = new Vector3(0, 0, degreeAngle);
@@ -86,7 +86,7 @@ public class WindController : MonoBehaviour
         {
             Vector3 pos = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 10));
             Vector3 endPoint = pos - startDrag;
-            float angle = Mathf.Atan2(endPoint.y - transform.position.y, endPoint.x - transform.position.x);
+            float angle = Mathf.Atan2(endPoint.y, endPoint.x);
             float degreeAngle = Mathf.Rad2Deg * angle;
             Arrow.transform.position = startDrag;
             float _mag = Vector3.Distance(startDrag, pos) * 1.8f;
@@ -117,7 +117,7 @@ public class WindController : MonoBehaviour
                 maxWindReached = false;
             }
 
-            if (maxWindReached)
+            if (maxWindReached && Vector3.Distance(startDrag, endDrag) > minWindStrength)
             {
                 DestroyOldestWind();
             }

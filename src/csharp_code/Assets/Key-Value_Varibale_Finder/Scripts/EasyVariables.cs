@@ -317,7 +317,8 @@ public class EasyVariables : MonoBehaviour {
             //if editing is in progress 'click' sets editing false and applies the entered value to code
             if (isEditing[guiDataIterator]) {
               isEditing[guiDataIterator] = false;
-              fieldInfo[f].SetValue(currentComponent, getParse(fieldInfo[f], editingField[guiDataIterator]));
+              object parsed = getParse(fieldInfo[f], editingField[guiDataIterator]);
+              if (parsed != null) { fieldInfo[f].SetValue(currentComponent, parsed); }
             } else {
               isEditing[guiDataIterator] = true;
               object currentValue = fieldInfo[f].GetValue(comp);
@@ -439,13 +440,13 @@ public class EasyVariables : MonoBehaviour {
     object returnObject = null;
 
     if (namespaceType == typeof(int)) {
-      returnObject = Convert.ToInt32(Regex.Replace(inputString, @"[^0-9]", string.Empty));
+      if (int.TryParse(Regex.Replace(inputString, @"[^0-9-]", string.Empty), NumberStyles.Integer, CultureInfo.InvariantCulture, out int intValue)) { returnObject = intValue; }
 
     } else if (namespaceType == typeof(float)) {
-      returnObject = (float)Convert.ToDouble(Regex.Replace(inputString, @"[^0-9.]", string.Empty), CultureInfo.InvariantCulture);
+      if (double.TryParse(Regex.Replace(inputString, @"[^0-9.eE+-]", string.Empty), NumberStyles.Float, CultureInfo.InvariantCulture, out double floatValue)) { returnObject = (float)floatValue; }
 
     } else if (namespaceType == typeof(double)) {
-      returnObject = Convert.ToDouble(Regex.Replace(inputString, @"[^0-9.]", string.Empty), CultureInfo.InvariantCulture);
+      if (double.TryParse(Regex.Replace(inputString, @"[^0-9.eE+-]", string.Empty), NumberStyles.Float, CultureInfo.InvariantCulture, out double doubleValue)) { returnObject = doubleValue; }
 
     } else if (namespaceType == typeof(string)) {
       returnObject = inputString;

@@ -97,7 +97,7 @@ public class BranchFactory : Factory
         }
         else
         {
-            return this.twigFactory.ToCreate[Mathf.FloorToInt(num / 30)];
+            return this.twigFactory.ToCreate[Random.Range(0, this.twigFactory.ToCreate.Length)];
         }
     }
 
