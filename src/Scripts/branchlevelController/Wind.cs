@@ -2,7 +2,6 @@ using UnityEngine;
 
 public class Wind : WindController
 {
-    private float dt;
     public float timeCreated;
     // Start is called before the first frame update
     private void Start()
@@ -10,10 +9,10 @@ public class Wind : WindController
         timeCreated = Time.fixedTime;
     }
 
-    // Update is called once per frame
+    // Update is called once per frame; it hides WindController's, so a wind takes no swipes itself
     void Update()
     {
-        dt = Time.deltaTime;
+
     }
 
     private void OnTriggerStay2D(Collider2D other)
