@@ -6,7 +6,7 @@ using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 7: ads on death, the premium purchase and its restore.
+// Ads on death, the premium purchase and its restore.
 public class AdsTests : Game, IDisposable
 {
     readonly StringWriter output = new StringWriter();

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 5: score, high score and the save file.
+// Score, high score and the save file.
 public class ScoreTests : Game
 {
     string SaveFile

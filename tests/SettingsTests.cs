@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Issue 6: settings, credits, pause, volumes, resolution, quality and quit.
+// Settings, credits, pause, volumes, resolution, quality and quit.
 public class SettingsTests : Game
 {
     static bool Paused()

@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Issue 3: wind, start of play, hits and death.
+// Wind, start of play, hits and death.
 public class WindTests : Game
 {
     static readonly Vector3 Pressed = new Vector3(-1, -1, 0);
