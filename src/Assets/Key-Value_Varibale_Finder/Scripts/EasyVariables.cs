@@ -550,7 +550,7 @@ public class EasyVariables : MonoBehaviour {
         }
       }
       for (int i = 0; i < floatValues.Length; i++) {
-        vector2Values[i].x = (1f / (float)graphResolution) * i;
+        vector2Values[i].x = (1f / graphResolution) * i;
         vector2Values[i].y = Mathf.InverseLerp(min, max, floatValues[i]);
       }
       return vector2Values;

@@ -92,7 +92,7 @@ public class CloudFactory : Factory
         this.ToCreate = new GameObject[1]; // 1 for amount of prefabs available.
         this.ToCreate[0] = Resources.Load("Prefabs/Environmental/Cloud") as GameObject;
 
-        this.clouds = Resources.LoadAll<Sprite>("Art/Environment/Clouds") as Sprite[];
+        this.clouds = Resources.LoadAll<Sprite>("Art/Environment/Clouds");
 
         this.WakeUp();
     }
