@@ -356,8 +356,7 @@ public class EasyVariables : MonoBehaviour {
 
 
   string getNotEditableValueString(string valueString, int guiWidth) {
-    float max = 0;
-    max = guiWidth;
+    float max = guiWidth;
     if (GUI.skin.label.CalcSize(new GUIContent(valueString)).x > max) {
       valueString = createMediumStringScript(valueString);
     }
@@ -368,8 +367,7 @@ public class EasyVariables : MonoBehaviour {
     return valueString;
   }
   string getEditableValueString(string valueString, int guiWidth) {
-    float max = 0;
-    max = guiWidth;
+    float max = guiWidth;
     if (GUI.skin.label.CalcSize(new GUIContent(valueString)).x > max) {
       valueString = createShortStringVariable(valueString);
     }
@@ -471,7 +469,7 @@ public class EasyVariables : MonoBehaviour {
 
   bool editingSupported(FieldInfo fieldInfo) {
     Type namespaceType = fieldInfo.FieldType;
-    Type[] types = new Type[] { typeof(int), typeof(string), typeof(float), typeof(double), typeof(string), typeof(bool) };
+    Type[] types = new Type[] { typeof(int), typeof(string), typeof(float), typeof(double), typeof(bool) };
     for (int i = 0; i < types.Length; i++) {
       if (types[i] == namespaceType) {
         return true;

@@ -19,7 +19,6 @@ public class ParticleController : MonoBehaviour
     {
         leafArchetype = Resources.Load("Prefabs/Environmental/Ambient Particle") as GameObject;
 
-        particles = new Sprite[4];
         particles = Resources.LoadAll<Sprite>("Art/Environment/" + gameObject.name);
     }
 
@@ -44,7 +43,6 @@ public class ParticleController : MonoBehaviour
                 float _tempSize = Random.Range(randomSizeMin.x, randomSizeMin.y);
                 newObst.transform.localScale = new Vector3(_tempSize, _tempSize, 1);
 
-                Sprite temp = newObst.GetComponent<SpriteRenderer>().sprite;
                 int randomSprite = Random.Range(0, (particles.Length * 30) - 1);
                 newObst.GetComponent<SpriteRenderer>().sprite = particles[randomSprite / 30];
             }

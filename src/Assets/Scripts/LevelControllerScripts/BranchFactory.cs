@@ -90,8 +90,7 @@ public class BranchFactory : Factory
     {
         int num = Random.Range(0, (this.ToCreate.Length * 30) - 1);
 
-        float tempVal = UnityEngine.Random.Range(0, 100f);
-        if (tempVal >= this.percentChangeOfTwig)
+        if (UnityEngine.Random.Range(0, 100f) >= this.percentChangeOfTwig)
         {
             return this.ToCreate[Mathf.FloorToInt(num / 30)];
         }

@@ -91,8 +91,7 @@ public class WindController : MonoBehaviour
             Arrow.transform.position = startDrag;
             float _mag = Vector3.Distance(startDrag, pos) * 1.8f;
             _mag = Mathf.Clamp(_mag, 0, arrowSprites.Length - 1);
-            int _i = Mathf.FloorToInt(_mag);
-            Arrow.GetComponent<SpriteRenderer>().sprite = arrowSprites[_i];
+            Arrow.GetComponent<SpriteRenderer>().sprite = arrowSprites[Mathf.FloorToInt(_mag)];
             magnitude = _mag;
             Arrow.transform.eulerAngles = new Vector3(0, 0, degreeAngle - 90);
 
@@ -133,8 +132,7 @@ public class WindController : MonoBehaviour
 
     private void DestroyOldestWind()
     {
-        var oldestWind = GetOldestWind();
-        Destroy(oldestWind);
+        Destroy(GetOldestWind());
     }
 
     GameObject GetOldestWind()

@@ -39,7 +39,6 @@ public class Bird : MonoBehaviour
 	{
 		birdWind = Resources.Load("Prefabs/Obstacles/Birdair") as GameObject;
 		birdSpriteIndex = Random.Range(0, 2);
-		birdSprites = new Sprite[8];
 		birdSprites = Resources.LoadAll<Sprite>("Art/Obstacles/bird_animation"+birdSpriteIndex);
 
 		routes = new Transform[1];

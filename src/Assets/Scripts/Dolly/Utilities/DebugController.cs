@@ -26,8 +26,7 @@ public class DebugController : Singleton<DebugController>
                 GameObject a = Instantiate(DebugButtonArchetype, canvi.transform);
                 a.GetComponent<Button>().onClick.AddListener(() => { ToggleEasyVariableVisibility(obj); });
                 canvi.GetComponent<RectTransform>().sizeDelta = canvi.GetComponent<RectTransform>().sizeDelta + new Vector2(canvi.GetComponent<GridLayoutGroup>().cellSize.x, 0);
-                var s = e.name;
-                a.transform.GetChild(0).GetComponent<Text>().text = s;
+                a.transform.GetChild(0).GetComponent<Text>().text = e.name;
                 SetEasyVariableVisibility(obj);
             }
 
