@@ -417,12 +417,12 @@ public class EasyVariables : MonoBehaviour {
 
   //This is a reflection function retrieving the values of every variable of the selected component on the target object it is attached to.
   List<FieldInfo> getFields(Behaviour m, BindingFlags flags) {
-    FieldInfo[] fieldsB = m.GetType().BaseType.GetFields(flags);
-    FieldInfo[] fieldsA = m.GetType().GetFields(flags);
-    List<FieldInfo> fieldInfolist = new List<FieldInfo>(fieldsA);
-    foreach (FieldInfo fieldB in fieldsB) {
-      if (!editingSupported(fieldB)) {
-        fieldInfolist.Remove(fieldB);
+    FieldInfo[] baseFields = m.GetType().BaseType.GetFields(flags);
+    FieldInfo[] fields = m.GetType().GetFields(flags);
+    List<FieldInfo> fieldInfolist = new List<FieldInfo>(fields);
+    foreach (FieldInfo baseField in baseFields) {
+      if (!editingSupported(baseField)) {
+        fieldInfolist.Remove(baseField);
       }
     }
 
@@ -434,22 +434,22 @@ public class EasyVariables : MonoBehaviour {
 
   //This parse function allows use to just write flat variable content into the dynamically created fields of the finder. After reading out the string it parses it back to its corresponding type.
   object getParse(FieldInfo fieldInfo, string inputString) {
-    Type namespaceType = fieldInfo.FieldType;
+    Type fieldType = fieldInfo.FieldType;
     object returnObject = null;
 
-    if (namespaceType == typeof(int)) {
+    if (fieldType == typeof(int)) {
       if (int.TryParse(Regex.Replace(inputString, @"[^0-9-]", string.Empty), NumberStyles.Integer, CultureInfo.InvariantCulture, out int intValue)) { returnObject = intValue; }
 
-    } else if (namespaceType == typeof(float)) {
+    } else if (fieldType == typeof(float)) {
       if (double.TryParse(Regex.Replace(inputString, @"[^0-9.eE+-]", string.Empty), NumberStyles.Float, CultureInfo.InvariantCulture, out double floatValue)) { returnObject = (float)floatValue; }
 
-    } else if (namespaceType == typeof(double)) {
+    } else if (fieldType == typeof(double)) {
       if (double.TryParse(Regex.Replace(inputString, @"[^0-9.eE+-]", string.Empty), NumberStyles.Float, CultureInfo.InvariantCulture, out double doubleValue)) { returnObject = doubleValue; }
 
-    } else if (namespaceType == typeof(string)) {
+    } else if (fieldType == typeof(string)) {
       returnObject = inputString;
 
-    } else if (namespaceType == typeof(bool)) {
+    } else if (fieldType == typeof(bool)) {
       string read = Regex.Replace(inputString, @"[^FfAaLlSsEeTtRrUu01]", string.Empty);
       if (read == "FALSE" || read == "False" || read == "false" || read == "0") {
         returnObject = false;
@@ -468,10 +468,10 @@ public class EasyVariables : MonoBehaviour {
 
 
   bool editingSupported(FieldInfo fieldInfo) {
-    Type namespaceType = fieldInfo.FieldType;
+    Type fieldType = fieldInfo.FieldType;
     Type[] types = new Type[] { typeof(int), typeof(string), typeof(float), typeof(double), typeof(bool) };
     for (int i = 0; i < types.Length; i++) {
-      if (types[i] == namespaceType) {
+      if (types[i] == fieldType) {
         return true;
       }
     }

@@ -35,16 +35,16 @@ public class ParticleController : MonoBehaviour
             timer = 0;
             for (int i = 0; i < ParticleSpawnAmount; i++)
             {
-                GameObject newObst = Instantiate(leafArchetype, new Vector3(Random.Range(-10f, 10f), YPositionStart + Random.Range(-1f, 1f), Random.Range(-.5f, .5f)),
+                GameObject newParticle = Instantiate(leafArchetype, new Vector3(Random.Range(-10f, 10f), YPositionStart + Random.Range(-1f, 1f), Random.Range(-.5f, .5f)),
                 gameObject.transform.rotation);
 
-                newObst.GetComponent<Rigidbody>().velocity = new Vector3(0, 1, 0) * ParticleMovementSpeed;
-                newObst.GetComponent<Rigidbody>().angularVelocity = new Vector3(0, 0, Random.Range(-1f, 1f) * ParticleRotationSpeed);
-                float _tempSize = Random.Range(randomSizeMin.x, randomSizeMin.y);
-                newObst.transform.localScale = new Vector3(_tempSize, _tempSize, 1);
+                newParticle.GetComponent<Rigidbody>().velocity = new Vector3(0, 1, 0) * ParticleMovementSpeed;
+                newParticle.GetComponent<Rigidbody>().angularVelocity = new Vector3(0, 0, Random.Range(-1f, 1f) * ParticleRotationSpeed);
+                float size = Random.Range(randomSizeMin.x, randomSizeMin.y);
+                newParticle.transform.localScale = new Vector3(size, size, 1);
 
                 int randomSprite = Random.Range(0, (particles.Length * 30) - 1);
-                newObst.GetComponent<SpriteRenderer>().sprite = particles[randomSprite / 30];
+                newParticle.GetComponent<SpriteRenderer>().sprite = particles[randomSprite / 30];
             }
         }
 

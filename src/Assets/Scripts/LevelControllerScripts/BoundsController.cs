@@ -23,7 +23,7 @@ public class BoundsController : MonoBehaviour
         this.leaf = GameObject.Find("Main Leaf");
         this.bounds = new GameObject[4];
 
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < this.bounds.Length; i++)
         {
             this.bounds[i] = this.transform.GetChild(i).gameObject;
         }
@@ -48,47 +48,47 @@ public class BoundsController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        foreach (GameObject dude in this.bounds)
+        foreach (GameObject bound in this.bounds)
         {
             // Left bounds check
-            if (this.isEqual(this.leaf.transform.position.x, dude.transform.position.x - minDist, 0.5f))
+            if (this.isEqual(this.leaf.transform.position.x, bound.transform.position.x - minDist, 0.5f))
             {
-                if (dude.transform.position.x != 0)
+                if (bound.transform.position.x != 0)
                 {
                     this.leaf.GetComponent<Rigidbody2D>().velocity += new Vector2(
-                                                                        dude.transform.position.x, 0) * Time.deltaTime * bounce * -1;
+                                                                        bound.transform.position.x, 0) * Time.deltaTime * bounce * -1;
                 }
             }
 
             // right bounds check
             else
-            if (this.isEqual(this.leaf.transform.position.x, dude.transform.position.x + minDist, 0.5f))
+            if (this.isEqual(this.leaf.transform.position.x, bound.transform.position.x + minDist, 0.5f))
             {
-                if (dude.transform.position.x != 0)
+                if (bound.transform.position.x != 0)
                 {
                     this.leaf.GetComponent<Rigidbody2D>().velocity += new Vector2(
-                                                                        dude.transform.position.x, 0) * Time.deltaTime * bounce * -1;
+                                                                        bound.transform.position.x, 0) * Time.deltaTime * bounce * -1;
                 }
             }
 
             //up bounds check
-            if(this.isEqual(this.leaf.transform.position.y, dude.transform.position.y - minDist, 0.5f))
+            if(this.isEqual(this.leaf.transform.position.y, bound.transform.position.y - minDist, 0.5f))
             {
-                if(dude.transform.position.y != 0)
+                if(bound.transform.position.y != 0)
                 {
                     this.leaf.GetComponent<Rigidbody2D>().velocity += new Vector2(0, 
-                                                                        dude.transform.position.y) * Time.deltaTime * bounce * -1;
+                                                                        bound.transform.position.y) * Time.deltaTime * bounce * -1;
                 }                
             }
 
             // down bounds check
             else
-            if (this.isEqual(this.leaf.transform.position.y, dude.transform.position.y + minDist, 0.5f))
+            if (this.isEqual(this.leaf.transform.position.y, bound.transform.position.y + minDist, 0.5f))
             {
-                if (dude.transform.position.y != 0)
+                if (bound.transform.position.y != 0)
                 {
                     this.leaf.GetComponent<Rigidbody2D>().velocity += new Vector2(0,
-                                                                        dude.transform.position.y) * Time.deltaTime * bounce * -1;
+                                                                        bound.transform.position.y) * Time.deltaTime * bounce * -1;
                 }
             }
         }

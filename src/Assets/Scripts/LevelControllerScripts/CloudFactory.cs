@@ -25,8 +25,8 @@ public class CloudFactory : Factory
 
     public void SpawnClouds()
     {
-        var sameTimeReset = Random.Range(-0.5f, 0.5f);
-        if (this.TimerUntilNextSpawn >= this.SpawnTime + sameTimeReset)
+        var spawnTimeOffset = Random.Range(-0.5f, 0.5f);
+        if (this.TimerUntilNextSpawn >= this.SpawnTime + spawnTimeOffset)
         {
             this.TimerUntilNextSpawn = 0; // Reset the timer.
 

@@ -89,13 +89,13 @@ public class WindController : MonoBehaviour
             float angle = Mathf.Atan2(endPoint.y, endPoint.x);
             float degreeAngle = Mathf.Rad2Deg * angle;
             Arrow.transform.position = startDrag;
-            float _mag = Vector3.Distance(startDrag, pos) * 1.8f;
-            _mag = Mathf.Clamp(_mag, 0, arrowSprites.Length - 1);
-            Arrow.GetComponent<SpriteRenderer>().sprite = arrowSprites[Mathf.FloorToInt(_mag)];
-            magnitude = _mag;
+            float dragMagnitude = Vector3.Distance(startDrag, pos) * 1.8f;
+            dragMagnitude = Mathf.Clamp(dragMagnitude, 0, arrowSprites.Length - 1);
+            Arrow.GetComponent<SpriteRenderer>().sprite = arrowSprites[Mathf.FloorToInt(dragMagnitude)];
+            magnitude = dragMagnitude;
             Arrow.transform.eulerAngles = new Vector3(0, 0, degreeAngle - 90);
 
-            if(_mag >= minWindStrength) { Arrow.SetActive(true); }
+            if(dragMagnitude >= minWindStrength) { Arrow.SetActive(true); }
             else { Arrow.SetActive(false); }
         }
 

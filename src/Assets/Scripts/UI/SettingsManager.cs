@@ -15,23 +15,23 @@ public class SettingsManager : MonoBehaviour
         resolutionDropdown.ClearOptions();
 
         resolutions = Screen.resolutions;
-        List<string> op = new List<string>();
+        List<string> options = new List<string>();
 
 
         int currentResIndex = 0;
         foreach (Resolution item in resolutions)
         {
-            op.Add(item.width + " X " + item.height);
+            options.Add(item.width + " X " + item.height);
             if (item.width == Screen.currentResolution.width)
             {
                 if (item.height == Screen.currentResolution.height)
                 {
-                    currentResIndex = op.Count - 1;
+                    currentResIndex = options.Count - 1;
                 }
             }
         }
 
-        resolutionDropdown.AddOptions(op);
+        resolutionDropdown.AddOptions(options);
 
         resolutionDropdown.value = currentResIndex;
     }

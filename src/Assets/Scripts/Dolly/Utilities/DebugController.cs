@@ -22,11 +22,11 @@ public class DebugController : Singleton<DebugController>
             {
                 EasyVariables e = obj.GetComponent<EasyVariables>();
                 Editables.Add(e);
-                var canvi = transform.GetChild(0).Find("Viewport").GetChild(0).gameObject;
-                GameObject a = Instantiate(DebugButtonArchetype, canvi.transform);
-                a.GetComponent<Button>().onClick.AddListener(() => { ToggleEasyVariableVisibility(obj); });
-                canvi.GetComponent<RectTransform>().sizeDelta = canvi.GetComponent<RectTransform>().sizeDelta + new Vector2(canvi.GetComponent<GridLayoutGroup>().cellSize.x, 0);
-                a.transform.GetChild(0).GetComponent<Text>().text = e.name;
+                var content = transform.GetChild(0).Find("Viewport").GetChild(0).gameObject;
+                GameObject button = Instantiate(DebugButtonArchetype, content.transform);
+                button.GetComponent<Button>().onClick.AddListener(() => { ToggleEasyVariableVisibility(obj); });
+                content.GetComponent<RectTransform>().sizeDelta = content.GetComponent<RectTransform>().sizeDelta + new Vector2(content.GetComponent<GridLayoutGroup>().cellSize.x, 0);
+                button.transform.GetChild(0).GetComponent<Text>().text = e.name;
                 SetEasyVariableVisibility(obj);
             }
 

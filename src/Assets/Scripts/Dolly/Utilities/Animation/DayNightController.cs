@@ -57,10 +57,10 @@ public class DayNightController : MonoBehaviour
         SunRiseSetGradiant = GameObject.Find("SunRiseSetGradiant");
         Sky = GameObject.Find("Sky");
         holderBackgrounds = new GameObject[GameObject.Find("Background Objects").transform.childCount];
-        var t = GameObject.Find("Background Objects");
-        for (int i = 0; i < t.transform.childCount; i++)
+        var backgroundObjects = GameObject.Find("Background Objects");
+        for (int i = 0; i < backgroundObjects.transform.childCount; i++)
         {
-            holderBackgrounds[i] = t.transform.GetChild(i).gameObject;
+            holderBackgrounds[i] = backgroundObjects.transform.GetChild(i).gameObject;
         }
     }
 
