@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public partial class BirdFactory : Factory
+public class BirdFactory : Factory
 {
     [Header("Start Level Controller")]
     public float BirdRandomStartOffsetX = 5f;
